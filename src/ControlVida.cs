@@ -177,7 +177,7 @@ public class ControlVida : MonoBehaviour {
 			nivel = "Lv1.2";
 			break;
 		case 3:
-			nivel = "Lv2";
+			nivel = "Lv2.1";
 			break;
 		default:
 			nivel = "Lv1.1";
