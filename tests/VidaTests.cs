@@ -94,7 +94,7 @@ public class VidaTests : Escenario
         Assert.Equal(enviado, Engine.Reported.Count > 0 ? Engine.Reported[0] : null);
         Assert.NotNull(GameObject.Find("GameOverNoBack(Clone)"));
         Assert.False(jugador.gameObject.activeSelf);
-        Assert.Equal("", SceneManager.GetActiveScene().name ?? "");
+        Assert.Null(SceneManager.GetActiveScene().name);
     }
 
     [Theory]

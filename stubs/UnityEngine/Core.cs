@@ -301,6 +301,7 @@ namespace UnityEngine
             toDestroy.Clear();
             Physics2D.Reset();
             Social.Reset();
+            SceneManagement.SceneManager.active = default;
             Reported.Clear();
             Label = null;
             frame = 0;

@@ -177,7 +177,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        static Scene active;
+        internal static Scene active;
         public static Scene GetActiveScene() => active;
 
         /// <summary>Scenes are not written: the old scene's objects go, and nothing is loaded.</summary>
