@@ -74,6 +74,7 @@ public class EveNv1_2 : MonoBehaviour {
 			trap2ON = true;
 
 			CrearTutorial3();
+			StartCoroutine(ColumnaBloquesGrises());
 			
 			if(onTrap2!=null)onTrap2 ();
 			

@@ -40,15 +40,10 @@ public class EveNv2_1 : MonoBehaviour {
         // Every handler added here must be removed in OnDisable, because these are static events
         // and would keep calling a disabled or destroyed object.
         Activar.toggleNaranja += AbrirPrision;//Control si he usado todas las burbujas intangibles para crear las puertas de las celdas de la prisión
-        // CrearTutorial5 is added twice, so transformacion3 holds two copies; the handler removes
-        // only one copy per call, so tutorial5 can be created twice.
-        Transformacion.transformacion3 += CrearTutorial5;
         BurbujaEnter.EnterBubble += TeleportarPorBurbuja;//Control si he usado las burbujas de teleport para pasar la prisión
         IAPirata.BarcoListo += BarcoListoParaNavegar;
         BloqueMovil.startThunder += CambiarAudio;//Cuando se ponen a intervalos regulares unos bloques moviles que imitan un piano
         Transformacion.transformacion3 += CrearTutorial5;
-        // Only added here; OnDisable does not remove it, so it stays on the static event until
-        // CrearTutorial4 runs once.
         Transformacion.transformacion2 += CrearTutorial4;
     }
 
@@ -59,6 +54,7 @@ public class EveNv2_1 : MonoBehaviour {
         BurbujaEnter.EnterBubble -= TeleportarPorBurbuja;//Control si he usado las burbujas de teleport para pasar la prisión
         IAPirata.BarcoListo -= BarcoListoParaNavegar;
         BloqueMovil.startThunder -= CambiarAudio;//Cuando se ponen a intervalos regulares unos bloques moviles que imitan un piano
+        Transformacion.transformacion2 -= CrearTutorial4;
     }
 
 

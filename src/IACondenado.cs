@@ -156,8 +156,8 @@ public class IACondenado : MonoBehaviour
         animator.SetBool("muerte", true);
         yield return new WaitForSeconds(.5f);
         HellGate.DemonDied();
-        // Killing a condenado subtracts puntuacionCondenado from the total score.
-        Puntuacion.totalPuntos -= GlobalStatus.puntuacionCondenado;
+        // Killing a condenado adds puntuacionCondenado to the total score.
+        Puntuacion.totalPuntos += GlobalStatus.puntuacionCondenado;
         Destroy(this.gameObject);
 
     }

@@ -33,6 +33,11 @@ public abstract class Escenario
         return jugador;
     }
 
+    protected static bool Checkpoint =>
+        (bool)typeof(ControladorPersonaje).GetField("loadCheckpoint", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+
+    protected static int Contar(string nombre) => Engine.objects.Count(o => o.name == nombre);
+
     protected static void Jugar(float segundos)
     {
         for (int i = 0; i < Math.Round(segundos * 50); i++) Engine.Step(0.02f);

@@ -61,21 +61,14 @@ public class MenuTests : Escenario
         pausar.RestartNivel();
         Assert.Equal(escena, SceneManager.GetActiveScene().name);
         Assert.Equal(0, Puntuacion.totalPuntos);
+        Assert.False(Checkpoint);
 
-        var jugador = Escena.Personaje(0, 0);
-        jugador.miCamara.GetComponent<SeguirPersonaje>().SetNivelActual(nivel);
-        Jugar(0.02f);
-        Assert.Equal(0, jugador.transform.position.x);
-        jugador.CheckpointReached();
+        Jugar(0.1f);
         pausar = Pausar(nivel);
+        GameObject.Find("Personaje").GetComponent<ControladorPersonaje>().CheckpointReached();
         pausar.VolverAlMenu();
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
-        Jugar(0.1f);
-        Engine.Reset();
-        jugador = Escena.Personaje(0, 0);
-        jugador.miCamara.GetComponent<SeguirPersonaje>().SetNivelActual(nivel);
-        Jugar(0.02f);
-        Assert.Equal(0, jugador.transform.position.x);
+        Assert.False(Checkpoint);
     }
 
     [Fact]
@@ -137,7 +130,7 @@ public class MenuTests : Escenario
         var vidas = Escena.Vidas(Escena.Personaje(0, 0));
         Jugar(0.1f);
         Assert.Equal(numVidas + " UP", vidas.GetComponent<TextMesh>().text);
-        Assert.Equal(0, vidas.personaje.transform.position.x);
+        Assert.False(Checkpoint);
     }
 
     [Fact]

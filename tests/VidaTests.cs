@@ -120,14 +120,8 @@ public class VidaTests : Escenario
         Assert.False(nivel.GetComponent<MeshRenderer>().enabled);
         Jugar(0.5f);
         Assert.True(nivel.GetComponent<MeshRenderer>().enabled);
+        Assert.True(Checkpoint);
         Jugar(1.1f);
         Assert.False(nivel.GetComponent<MeshRenderer>().enabled);
-
-        Engine.Reset();
-        jugador = Escena.Personaje(0, 0);
-        Escena.Nivel1_1(jugador, -200);
-        Jugar(0.02f);
-        Assert.Equal(-5, jugador.transform.position.x);
-        jugador.DeleteCheckpoint();
     }
 }

@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace UnityEngine
 {
     public class Object
@@ -155,7 +157,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        internal readonly List<(string method, float due)> invokes = new List<(string, float)>();
         internal List<Routine> coroutines = new List<Routine>();
 
         internal static MethodInfo Method(Type type, string name)

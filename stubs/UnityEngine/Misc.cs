@@ -51,8 +51,15 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
+        System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
+
+        internal override Component CopyTo(GameObject owner)
+        {
+            var copy = (Animator)base.CopyTo(owner);
+            copy.bools = new System.Collections.Generic.Dictionary<string, bool>(bools);
+            return copy;
+        }
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     }
 
