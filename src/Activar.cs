@@ -8,7 +8,7 @@ public class Activar : MonoBehaviour
         if (coll.gameObject.CompareTag("Player"))
         {
             // Each trigger fires the event once; its object is destroyed right after.
-            toggleNaranja();
+            if (toggleNaranja != null) toggleNaranja();
             Destroy(gameObject);
         }
 

@@ -30,6 +30,8 @@ public class EveNv1_1 : MonoBehaviour {
 
 	void OnDisable () {
 		ControladorPersonaje.finFaseCaidaLibre -= FinFaseCaidaLibre;
+		Transformacion.transformacion3 -= CrearTutorial5;
+		Transformacion.transformacion2 -= CrearTutorial4;
 	}
 
 	void Awake () {

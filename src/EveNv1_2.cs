@@ -34,6 +34,11 @@ public class EveNv1_2 : MonoBehaviour {
 		Transformacion.transformacion2 += CrearTutorial4;
 		Transformacion.transformacion3 += CrearTutorial5;
 	}
+
+	void OnDisable () {
+		Transformacion.transformacion2 -= CrearTutorial4;
+		Transformacion.transformacion3 -= CrearTutorial5;
+	}
 	
 	void Awake () {
 		miCamara.GetComponent<SeguirPersonaje> ().SetNivelActual (2);

@@ -92,8 +92,8 @@ public class IACrabGod : MonoBehaviour {
         Invoke("AumentarVelocidad", 12f);
         nuevaBarraVida = Instantiate(barraVida);
         nuevaBarraVida.transform.SetParent(canvas.transform, false);
-        barraVida.transform.position = new Vector3(85, 128f, 0f);
-        barraVida.GetComponent<UnityEngine.UI.Slider>().value = 1f;
+        nuevaBarraVida.transform.position = new Vector3(85, 128f, 0f);
+        nuevaBarraVida.GetComponent<UnityEngine.UI.Slider>().value = 1f;
         Invoke("ControlDeErrores", 2f);
     }
 
@@ -101,8 +101,8 @@ public class IACrabGod : MonoBehaviour {
         Debug.Log("La vida del boss es: " + vidaCrab);
         // Health runs from 1 to 0 in steps of 0.2, matching the slider range. Each hit above the
         // threshold costs 0.2. A hit at or below it defeats the boss, but only while the player
-        // still has life.
-        if (vidaCrab > 0.2) {
+        // still has life. The 0.01 margin allows for the float's rounding (four steps leave 0.20000003).
+        if (vidaCrab > 0.2 + 0.01) {
             Debug.Log("Bajando vida del crab");
             vidaCrab -= 0.2f;
             Debug.Log("Boss golpeado por la roca");

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -8,6 +9,14 @@ public class Nivel1Tests : Escenario
     [Fact]
     public void ElNivel1_1SeGanaPasadoX56()
     {
+        var antes = Escena.Nivel1_1(Escena.Personaje(), -3);
+        var antes1_2 = antes.gameObject.AddComponent<EveNv1_2>();
+        antes1_2.miCamara = antes.miCamara;
+        antes1_2.personaje = antes.personaje;
+        antes1_2.tutorial5 = antes.tutorial5;
+        SceneManager.LoadScene("Lv1.1");
+        Jugar(0.02f);
+
         var jugador = Escena.Personaje(50, 0);
         Escena.Suelo(50, -5.5f, 40);
         Escena.Nivel1_1(jugador, -3);
@@ -20,8 +29,16 @@ public class Nivel1Tests : Escenario
         Assert.Null(GameObject.Find("CreadorPinchos"));
         Assert.InRange(Contar("Pincho(Clone)") + Contar("Bonus(Clone)") + Puntuacion.totalPuntos / 300, 1, 2);
 
+        for (int codigo = 2; codigo < 4; codigo++)
+        {
+            var pickup = Escena.Objeto("Transformacion", 53, -4.5f);
+            Escena.Caja(pickup, 1, 1, true);
+            pickup.AddComponent<Transformacion>().codTransformacion = codigo;
+        }
         jugador.joystick.GetComponent<Joystick>().OnDrag(new PointerEventData { position = new Vector2(100, 0) });
         Jugar(2);
+        Assert.Equal(1, Contar("Tutorial4(Clone)"));
+        Assert.Equal(1, Contar("Tutorial5(Clone)"));
         Assert.False(jugador.gameObject.activeSelf);
         Assert.Equal(1, Contar("Victoria(Clone)"));
         Assert.False(GlobalStatus.GetCandado3() || GlobalStatus.GetCandado5());
@@ -77,7 +94,7 @@ public class Nivel1Tests : Escenario
         Escena.Objeto("Canvas");
         Escena.Texto("CuentaAtras", Escena.Objeto("CuentaAtras")).AddComponent<TiempoBoss>();
         var barra = Engine.Prefab("BarraBoss");
-        barra.AddComponent<Slider>().value = 1;
+        barra.AddComponent<Slider>();
         var crab = Escena.Objeto("CrabGod", x, 0.5f);
         crab.AddComponent<Animator>();
         crab.AddComponent<Rigidbody2D>();
@@ -115,6 +132,7 @@ public class Nivel1Tests : Escenario
         Assert.Equal(-1.5f, boss.GetComponent<Rigidbody2D>().velocity.x);
         var barra = GameObject.Find("BarraBoss(Clone)").GetComponent<Slider>();
         Assert.Equal("Canvas", barra.transform.parent.name);
+        Assert.Equal(new Vector3(85, 128, 0), barra.transform.position);
         Assert.Equal(1, barra.value);
 
         Golpe(boss);
@@ -122,10 +140,11 @@ public class Nivel1Tests : Escenario
         Assert.Equal(0, boss.GetComponent<Rigidbody2D>().velocity.x);
         Jugar(1.5f);
         Assert.Equal(new Vector3(45.5f, -91, 1), GameObject.Find("Roca(Clone)").transform.position);
-        for (int i = 0; i < 4; i++) Golpe(boss);
+        for (int i = 0; i < 3; i++) Golpe(boss);
         ControlVida.SetVida(0);
         Golpe(boss);
         Assert.True(boss);
+        Assert.Equal(0.2f, barra.value, 3);
         ControlVida.SetVida(100);
         Golpe(boss);
         Assert.False(boss);

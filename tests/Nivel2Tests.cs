@@ -30,11 +30,11 @@ public class Nivel2Tests : Escenario
             return o;
         }
 
-        Toque("Activar").AddComponent<Activar>();
+        for (int i = 0; i < 2; i++) Toque("Activar").AddComponent<Activar>();
         Toque("Pirata").AddComponent<IAPirata>();
         Toque("Transformacion").AddComponent<Transformacion>().codTransformacion = 3;
         Jugar(0.1f);
-        Assert.Null(GameObject.Find("BloqueGris0"));
+        Assert.Equal(0, Contar("BloqueGris0") + Contar("Activar"));
         Assert.Equal(new Vector3(74, 7.79f, 0), nivel.barco.transform.position);
         Assert.True(nivel.condenadoVuelta1.activeSelf && !nivel.condenadoVuelta2.activeSelf);
         Assert.False(nivel.mensajeBarcoGone);
