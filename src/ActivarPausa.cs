@@ -55,6 +55,7 @@ public class ActivarPausa : MonoBehaviour
         }
         else
         {
+            DestruirMenu();
             juegoEnPausa = !juegoEnPausa;
             pausaEnAccion = 0;
         }

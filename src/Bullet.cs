@@ -49,7 +49,7 @@ public class Bullet : MonoBehaviour
     {
         if(coll.CompareTag("Player"))
         {
-            GetComponent<AudioSource>().Play();
+            AudioSource.PlayClipAtPoint(GetComponent<AudioSource>().clip, transform.position);
             ControlVida.DamageRecibido(40);
             Destroy(this.gameObject);
         }

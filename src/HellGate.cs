@@ -81,7 +81,6 @@ public class HellGate : MonoBehaviour
         {
             
             OpenGate();
-            arranca = false;
         }
         else
         {
@@ -99,6 +98,7 @@ public class HellGate : MonoBehaviour
     void ReabrirPuerta() {
         Debug.Log("Reab bbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbbro");
         condenadosQueHanMuerto = 0;
+        reabrirHell = false;
         ResetArranca();
     }
 }

@@ -180,6 +180,7 @@ public class IACrabGod : MonoBehaviour {
             // collision.
             Invoke("FinPersonajeInvulnerable", 1f);
         } else if (coll.gameObject.CompareTag("Rock") && !rocaTocada) {
+            rocaTocada = true;
             Destroy(coll.gameObject);
             Invoke("FinCrabInvulnerable", 1f);
             GolpearAlBoss();

@@ -4,6 +4,7 @@ using System.Collections;
 public class PicoVsEn1 : MonoBehaviour {
 
 	private Animator animator;
+	private bool estoyVivo = true;
 
 	/// <summary>
 	/// This script sits on a weak-spot child. The Animator and the object destroyed belong to its
@@ -33,7 +34,8 @@ public class PicoVsEn1 : MonoBehaviour {
 	void OnCollisionEnter2D (Collision2D coll){
 	
 		Debug.Log ("Colision con el puntoDebil pro parte de "+ coll.gameObject.tag);
-		if (coll.gameObject.CompareTag("Player") || coll.gameObject.CompareTag("Rock")) {
+		if ((coll.gameObject.CompareTag("Player") || coll.gameObject.CompareTag("Rock")) && estoyVivo) {
+			estoyVivo = false;
 			StartCoroutine ("CabezaVolando");
 		}
 	}

@@ -72,7 +72,10 @@ public class PulsarBoton : MonoBehaviour {
 			// cargaEscena is never cleared, so repeated clicks schedule CargarNivel only once.
 			if (!cargaEscena) {
 				// A click from the pause menu arrives with timeScale 0. Invoke runs on scaled time
-				// and would never fire at that speed.
+				// and would never fire at that speed, and the pause scripts set it back to 0 each
+				// frame while their flag holds.
+				Pausar.juegoEnPausa = false;
+				ActivarPausa.juegoEnPausa = false;
 				Time.timeScale = 1;
 				if (codOp == 1 || codOp == 4 || codOp == 6) {
 					if (personaje != null) {

@@ -31,17 +31,19 @@ public class EnemigosTests : Escenario
         puerta.AddComponent<HellGate>().condenado = Condenado();
         Jugar(0.1f);
         Assert.Equal(1, Contar("Condenado(Clone)"));
-        Jugar(6);
+        Jugar(1);
+        Assert.Equal(2, Contar("Condenado(Clone)"));
+        Jugar(5);
         var vivos = Engine.objects.Where(o => o.name == "Condenado(Clone)").ToList();
         Assert.Equal(new[] { true, false, true, false, true }, vivos.Select(o => o.GetComponent<IACondenado>().empiezaIzq));
 
-        var huevo = Escena.Objeto("Huevo", vivos[0].transform.position.x, vivos[0].transform.position.y + 1);
+        var huevo = Escena.Objeto("Huevo", vivos[1].transform.position.x, vivos[1].transform.position.y + 1);
         huevo.tag = "Egg";
         Escena.Caja(huevo);
         Jugar(0.1f);
         Object.Destroy(huevo);
         Jugar(0.5f);
-        Assert.False(vivos[0]);
+        Assert.False(vivos[1]);
         Assert.Equal(1500, Puntuacion.totalPuntos);
         Jugar(1);
         Assert.Equal(5, Contar("Condenado(Clone)"));
@@ -52,6 +54,12 @@ public class EnemigosTests : Escenario
         Jugar(18);
         Assert.Equal(antes, Contar("Condenado(Clone)"));
         Jugar(2);
+        Assert.True(Contar("Condenado(Clone)") > antes);
+
+        for (int i = 0; i < 16; i++) HellGate.DemonDied();
+        Jugar(1.1f);
+        antes = Contar("Condenado(Clone)");
+        Jugar(20);
         Assert.True(Contar("Condenado(Clone)") > antes);
     }
 

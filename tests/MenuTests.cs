@@ -92,6 +92,7 @@ public class MenuTests : Escenario
         activar.CambiarEstadoPausa();
         Jugar(0.1f);
         Assert.Equal(1, Time.timeScale);
+        Assert.Null(GameObject.Find("Menu(Clone)"));
 
         activar.PulsarBotonPausa();
         Jugar(0.02f);
@@ -99,6 +100,9 @@ public class MenuTests : Escenario
         activar.PulsarBotonPausa();
         Jugar(0.02f);
         Assert.Equal(1, Time.timeScale);
+        activar.PulsarBotonPausa();
+        Pulsar(1);
+        Assert.Equal("Lv1.1", SceneManager.GetActiveScene().name);
     }
 
     static void Pulsar(int codigo, string escena = "Lv1.1")

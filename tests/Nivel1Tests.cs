@@ -117,7 +117,7 @@ public class Nivel1Tests : Escenario
         var roca = Escena.Objeto("Golpe", boss.transform.position.x, boss.transform.position.y + 1);
         roca.tag = "Rock";
         Escena.Caja(roca);
-        Jugar(0.1f);
+        Jugar(1.1f);
     }
 
     [Fact]
