@@ -96,7 +96,7 @@ public class ControlVida : MonoBehaviour {
 			//Display de cuanto daño ha recibido
 			if(vida < ultimoValorVida){
 				barraVida.GetComponent<Slider>().value = (float)vida/(float)vidaMax;
-				mensaje = Instantiate (mensajeDanioRecibido, new Vector3 (personaje.transform.position.x, personaje.transform.position.y, -3.0f), Quaternion.identity) as GameObject;
+				mensaje = Instantiate (mensajeDanioRecibido, new Vector3 (personaje.transform.position.x, personaje.transform.position.y, -3.0f), Quaternion.identity);
 				mensaje.GetComponent<MensajeDanioRecibido>().Display(ultimoValorVida-vida);
 				personaje.GetComponent<ControladorPersonaje>().Invulnerable();
 				// Re-enables DamageRecibido one second after a hit, so only the first hit in that

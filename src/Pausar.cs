@@ -87,7 +87,7 @@ public class Pausar : MonoBehaviour {
 	
 	private void CrearMenu(){
 
-		instanciaMenu = (GameObject)Instantiate(menuHijo, new Vector3(miCamara.transform.position.x, miCamara.transform.position.y, miCamara.transform.position.z+2), Quaternion.identity);
+		instanciaMenu = Instantiate(menuHijo, new Vector3(miCamara.transform.position.x, miCamara.transform.position.y, miCamara.transform.position.z+2), Quaternion.identity);
 		instanciaMenu.transform.parent = miCanvas.transform;
 		// Places the menu 500 units below the play/pause button in canvas space.
 		instanciaMenu.transform.localPosition= playPause.localPosition + new Vector3(0,-500,0) ;
