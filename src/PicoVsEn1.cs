@@ -27,7 +27,7 @@ public class PicoVsEn1 : MonoBehaviour {
 		animator.SetBool ("muerte", true);
 		// The wait uses scaled time, so it does not advance while paused.
 		yield return new WaitForSeconds (0.5f);
-		Puntuacion.totalPuntos = Puntuacion.totalPuntos + 100;
+		Puntuacion.totalPuntos = Puntuacion.totalPuntos + GlobalStatus.puntuacionEn1;
 		Destroy (this.gameObject.transform.parent.gameObject);
 	}
 
