@@ -7,7 +7,7 @@ using UnityEngine;
 public class HellGate : MonoBehaviour
 {
     public GameObject condenado;
-    private GameObject newEn1;
+    private GameObject nuevoCondenado;
     /// <summary>
     /// Static counters are shared by every gate and reset by each gate's Start.
     /// </summary>
@@ -59,13 +59,13 @@ public class HellGate : MonoBehaviour
         {
             contador++;
 
-            newEn1 = Instantiate(condenado, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 1),
+            nuevoCondenado = Instantiate(condenado, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 1),
                                             Quaternion.identity);
-            newEn1.GetComponent<IACondenado>().empiezaIzq = true;
+            nuevoCondenado.GetComponent<IACondenado>().empiezaIzq = true;
             // Even counts start facing right and odd counts left, so the waves alternate
             // direction.
             if (contador % 2 == 0) {
-                newEn1.GetComponent<IACondenado>().empiezaIzq = false;
+                nuevoCondenado.GetComponent<IACondenado>().empiezaIzq = false;
             }
             
 
