@@ -11,7 +11,7 @@ public class PickBonus : MonoBehaviour {
 	void Update () {
 	
 	}
-	//PARA DETERMINAR SI EL PERSONAJE RECOGIÃ EN PICKUP
+	//PARA DETERMINAR SI EL PERSONAJE RECOGIÓ EN PICKUP
 	void OnTriggerEnter2D(Collider2D coll){
 		Debug.Log ("Choco con "+ coll.tag);
 		// Only the Player collects the bonus, which is worth 300 points.
